@@ -29,13 +29,14 @@ public class AutoText : MonoBehaviour
     }
 
     /// <summary>
-    /// Unlike TypeText, this does not stop earlier coroutines on the element, so the caller must
-    /// not start two on the same button text at once.
+    /// Like TypeText, this stops earlier coroutines on the element, so a passage shown while the
+    /// last one's choices are still typing (ShowMenu) does not interleave the two labels.
     /// </summary>
     public static void TypeButton(Text textElement, string text, Button button, bool interact, float time){
         TypeDone = false;
         float characterDelay = time/ text.Length;
         textElement.text = string.Empty;
+        textElement.StopAllCoroutines();
         textElement.StartCoroutine(SetTextButtons(textElement,text,button,interact,characterDelay));
     }
 

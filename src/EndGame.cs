@@ -96,7 +96,7 @@ public class EndGame : MonoBehaviour {
 
         yield return StartCoroutine(Wipe());
         yield return StartCoroutine(AutoText.SetText(Message, Credits, 0f));
-        StartCoroutine(AutoText.SetText(Message, "\r\n", 0f));
+        yield return StartCoroutine(AutoText.SetText(Message, "\r\n", 0f));
         StartCoroutine(AutoText.SetText(Message, "//Click LEFT MOUSE BUTTON to Quit//", 0f));
 
 

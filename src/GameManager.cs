@@ -320,6 +320,13 @@ public class GameManager : MonoBehaviour {
 		if(playerState.Hull > 100){ playerState.Hull = 100; }
 	}
 
+	public void UpdateOxygen(string amt){
+		if(amt.Contains("-")){
+			playerState.Oxygen -=  Mathf.Abs(float.Parse(amt));
+		}else{ playerState.Oxygen +=  Mathf.Abs(float.Parse(amt)); }
+		if(playerState.Oxygen > 100){ playerState.Oxygen = 100; }
+	}
+
     public void MarkHabitable(string value)
     {
 
@@ -372,8 +379,8 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Months are counted as 30 days: day 12 plus 25 gives day 37, so the month rises by 37/30 = 1
-	/// and the day resets to 1.
+	/// Months are counted as 30 days: day 12 plus 25 gives day 37, so the month rises by 1 and the
+	/// day keeps the remainder, 7.
 	/// </summary>
 	public void UpdateClock(float units)
 	{
@@ -382,17 +389,17 @@ public class GameManager : MonoBehaviour {
 		DateDay = DateDay + newUnits;
 		if(DateDay > 30)
 		{
-			// Integer division happens before the rounding, so the remainder is dropped.
-			int newUnit = Mathf.RoundToInt((float)(DateDay / 30));
+			// Whole months carry over; days stay 1 to 30.
+			int newUnit = (DateDay - 1) / 30;
 			DateMonth = DateMonth + newUnit;
-            DateDay = 1;
+            DateDay = DateDay - newUnit * 30;
 		}
 
 		if (DateMonth > 12)
 		{
-			int newUnit = Mathf.RoundToInt((float)(DateMonth/12));
+			int newUnit = (DateMonth - 1) / 12;
 			DateYear = DateYear + newUnit;
-			DateMonth = 1;
+			DateMonth = DateMonth - newUnit * 12;
 		}
 	}
 
