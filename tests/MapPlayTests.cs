@@ -4,13 +4,16 @@ using Xunit;
 public class MapPlayTests
 {
     [Fact]
-    public void DragPansAndWheelZoomsWithin100To500()
+    public void ClickMovesTheCursorDragPansAndWheelZoomsWithin100To500()
     {
         Game.Map();
         Camera cam = Camera.main;
+        Engine.pointer = new Vector3(850, 625, 0);
+        Engine.Frame();
         Engine.leftButton = true;
         Engine.Frame();
-        Engine.pointer = new Vector3(900, 540, 0);
+        Assert.Equal(new Vector3(10, 25, -10), GameObject.Find("Cursor").transform.position);
+        Engine.pointer = new Vector3(950, 665, 0);
         Engine.Frame();
         Engine.leftButton = false;
         Engine.Frame();
