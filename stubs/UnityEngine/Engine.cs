@@ -283,17 +283,13 @@ namespace UnityEngine
         }
 
         /// <summary>Copies the hierarchy as Instantiate does and awakes the copy.</summary>
-        internal static GameObject Clone(GameObject original, Vector3? position, Quaternion rotation)
+        internal static GameObject Clone(GameObject original, Vector3? position)
         {
             Dictionary<object, object> map = new Dictionary<object, object>();
             hold++;
             GameObject copy = CopyTree(original, map);
             copy.name = original.name + "(Clone)";
-            if (position != null)
-            {
-                copy.transform.position = position.Value;
-                copy.transform.rotation = rotation;
-            }
+            if (position != null) copy.transform.position = position.Value;
             foreach (KeyValuePair<object, object> pair in map)
                 if (pair.Key is Component && !(pair.Key is Transform))
                     foreach (FieldInfo f in Serialized(pair.Key.GetType()))
@@ -307,7 +303,6 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(source.name) { tag = source.tag, layer = source.layer, active = source.active };
             go.transform.position = source.transform.position;
-            go.transform.rotation = source.transform.rotation;
             map[source] = go;
             map[source.transform] = go.transform;
             foreach (Component c in source.components)

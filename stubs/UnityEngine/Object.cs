@@ -17,12 +17,12 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
-            return Engine.Clone((GameObject)original, null, Quaternion.identity);
+            return Engine.Clone((GameObject)original, null);
         }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            return Engine.Clone((GameObject)original, position, rotation);
+            return Engine.Clone((GameObject)original, position);
         }
     }
 
@@ -43,7 +43,6 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return this; } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
         public void SetActive(bool value)
@@ -104,13 +103,12 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>World position only: children keep their own positions when the parent moves.</summary>
+    /// <summary>World position only, never rotated: children keep their own positions when the parent moves.</summary>
     public class Transform : Component
     {
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 position;
-        public Quaternion rotation = Quaternion.identity;
 
         public Transform parent
         {
