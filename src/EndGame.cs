@@ -83,8 +83,7 @@ public class EndGame : MonoBehaviour {
 
         yield return new WaitForSeconds(2f);
 
-        // Not waited on, so the next line can start typing while this one is still being written.
-        StartCoroutine(AutoText.SetText(Message, fate, 0f));
+        yield return StartCoroutine(AutoText.SetText(Message, fate, 0f));
         
 
         yield return new WaitForSeconds(1f);

@@ -275,9 +275,10 @@ public class EventBoxHandler : MonoBehaviour {
 		default: TP = ED.SpaceTile; CloseButton.interactable = false; Label.text = "Alert"; break;
 		}
 
+        // With every title already used as a one-off there is no event to show, so the box closes.
+        if (TP.eventTitles.TrueForAll(GMM.OneOffEvents.Contains)) { CloseEvent(); return; }
         int curTile = rnd.Next(TP.eventTitles.Count);
-        // Draws again until it gets an event not already used as a one-off. This never ends if
-        // every title in the list has been used.
+        // Draws again until it gets an event not already used as a one-off.
         while (GMM.OneOffEvents.Contains(TP.eventTitles[curTile]))
         {
             

@@ -306,14 +306,17 @@ public class GameManager : MonoBehaviour {
 	/// used.
 	/// </summary>
 	public void UpdateEnergy(string amt){//from characters in form "-10.0f" or "10"
+		amt = amt.TrimEnd('f');
 		if(amt.Contains("-")){
 			playerState.Energy -=  Mathf.Abs(float.Parse(amt));
 		}else{ playerState.Energy +=  Mathf.Abs(float.Parse(amt)); }
-		// Only the top is clamped, so energy can go below 0 here.
+		// Clamped to 0 to 100, so running out here opens the out-of-energy passage.
 		if(playerState.Energy > 100){ playerState.Energy = 100; }
+		if(playerState.Energy < 0){ playerState.Energy = 0; }
 	}
 
 	public void UpdateHull(string amt){
+		amt = amt.TrimEnd('f');
 		if(amt.Contains("-")){
 			playerState.Hull -=  Mathf.Abs(float.Parse(amt));
 		}else{ playerState.Hull +=  Mathf.Abs(float.Parse(amt)); }
@@ -321,6 +324,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void UpdateOxygen(string amt){
+		amt = amt.TrimEnd('f');
 		if(amt.Contains("-")){
 			playerState.Oxygen -=  Mathf.Abs(float.Parse(amt));
 		}else{ playerState.Oxygen +=  Mathf.Abs(float.Parse(amt)); }

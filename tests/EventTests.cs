@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -137,10 +138,19 @@ public class EventTests
         }
         Assert.Equal(1, signals);
         Assert.Equal(new[] { "Signal" }, gm.OneOffEvents);
+
+        // Once every event of the story is a used one-off, no box opens.
+        EventDatabase database = GameObject.Find("EventSystem").GetComponent<EventDatabase>();
+        database.SpaceTile = new TweeParser(new TextAsset(":: Signal [Event OneOff]\nA faint signal."));
+        database.SpaceTile.Parse();
+        Assert.True(Task.Run(() => EventGenerator.instance.CreateEvent(1)).Wait(5000));
+        Engine.Frame();
+        Assert.Null(GameObject.Find("EventBox(Clone)"));
+        Assert.False(gm.EventLoaded);
     }
 
     [Fact]
-    public void UpdatesReadTheSignAndClampOnlyTheTop()
+    public void UpdatesReadTheSignAndClamp()
     {
         GameManager gm = Game.Map();
         PlayerState state = gm.playerState;
@@ -152,8 +162,10 @@ public class EventTests
         gm.UpdateHull("25");
         gm.UpdateOxygen("35");
         Assert.Equal(new float[] { 100, 100, 100 }, new[] { state.Energy, state.Hull, state.Oxygen });
+        gm.UpdateEnergy("-10.0f");
+        Assert.Equal(90, state.Energy);
         state.Energy = 5;
         gm.UpdateEnergy("-10");
-        Assert.Equal(-5, state.Energy);
+        Assert.Equal(0, state.Energy);
     }
 }
