@@ -280,7 +280,7 @@ public class GameManager : MonoBehaviour {
 
 
 
-        OverlayUpdater overler;
+        OverlayUpdater overlayUpdater;
 		
         int changeInEnergy = Mathf.FloorToInt((distance/mapGenerator.TileSize.x)*energyDecreaseOnMove);
 
@@ -293,9 +293,9 @@ public class GameManager : MonoBehaviour {
 
 		overlay = (GameObject)Instantiate(jumpOverlay, pos, Quaternion.identity);
 
-		overler = overlay.GetComponent<OverlayUpdater>();
+		overlayUpdater = overlay.GetComponent<OverlayUpdater>();
 
-        overler.UpdateOverlay(name, changeInEnergy, playerState.Energy);
+        overlayUpdater.UpdateOverlay(name, changeInEnergy, playerState.Energy);
 
         overlay.transform.parent = GameObject.Find("MainScene").transform;
 

@@ -74,13 +74,13 @@ public class MapGenerator : MonoBehaviour {
 
     private void GetTileProperties()
     {
-        GameObject GetExt = (GameObject)Instantiate(TileGrid, Vector3.zero, Quaternion.identity);
+        GameObject probe = (GameObject)Instantiate(TileGrid, Vector3.zero, Quaternion.identity);
 
-        TileExt = new Vector2(GetExt.gameObject.renderer.bounds.extents.x, GetExt.gameObject.renderer.bounds.extents.x);
+        TileExt = new Vector2(probe.gameObject.renderer.bounds.extents.x, probe.gameObject.renderer.bounds.extents.x);
         // Size is measured on an unrotated probe. Tiles are placed rotated 270° about X, so the
         // mesh's z depth becomes the row height along y.
-        TileSize = new Vector2(GetExt.gameObject.renderer.bounds.size.x, GetExt.gameObject.renderer.bounds.size.z);
-        Destroy(GetExt);
+        TileSize = new Vector2(probe.gameObject.renderer.bounds.size.x, probe.gameObject.renderer.bounds.size.z);
+        Destroy(probe);
     }
 
     private void GenerateMap()

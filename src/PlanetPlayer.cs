@@ -66,8 +66,8 @@ public class PlanetPlayer : MonoBehaviour {
         energyBar.value -= decrement;
         // A value of 0.5 shows 50 %. At 0.00025 per moving frame, a bar of 1 lasts 4000 moving
         // frames.
-        float energyBarDuh = energyBar.value * 100;
-        string energyLabelInfo = "DRONE ACTIVE" + System.Environment.NewLine + "Energy: " + energyBarDuh + " %";
+        float energyPercent = energyBar.value * 100;
+        string energyLabelInfo = "DRONE ACTIVE" + System.Environment.NewLine + "Energy: " + energyPercent + " %";
         energyLabel.text = energyLabelInfo;
     }
 }
