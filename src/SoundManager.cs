@@ -5,7 +5,7 @@ public class SoundManager : MonoBehaviour {
 	public static SoundManager Instance{ get; private set; } //the is the singleton
 
 	public List<AudioClip> audioSounds= new List<AudioClip>(); //List of sounds which can be played
-	public double minTime=(double)0.5f; //Minimum time between plays of a sound
+	public double minTime=0.5; //Minimum time between plays of a sound
 	
 	void Awake(){
 		// The last instance to wake replaces any earlier one.
